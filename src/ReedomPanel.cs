@@ -137,5 +137,6 @@ public class ReedomPanel : PanelLogic
     }
     public void Tip(string s)
     {
+        SystemTipPanel.ShowTip(s);
     }
 }

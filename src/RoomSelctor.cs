@@ -40,7 +40,7 @@ public GameObject selected;    public BaseRoom targetRoom;    public GameObject 
         if (playingAni) return;
         if (unLockImage.activeSelf)
         {
-            UIManager.CreatePanel<UnlockLevelPanel>(args: new object[] { this });
+            UIManager.CreatePanel<UnlockLevelPanel>(showParams: new object[] { this });
         }
         else
         {
