@@ -284,6 +284,7 @@ public static class SceneBuilder
         room.sofa.gameObject.AddComponent<Image>();
         room.sofa.gameObject.AddComponent<Button>();
         Wire(room);
+        foreach (var person in room.other) person.SetActive(false);
         return room;
     }
 
