@@ -70,7 +70,7 @@ public class RuleTests
 public class InProcessRuleTests
 {
     [Fact]
-    public void TimerManager_NamesAreKeysDelaysFireOnceRepeatsUntilDestroyed()
+    public void TimerManager_NamesAreKeysDelaysFireOnceRepeatsUntilDestroyedAndQuitClearsThem()
     {
         InProcessGame.Run();
         TimerManager.ClearTimer();
@@ -84,6 +84,9 @@ public class InProcessRuleTests
         });
         TimerManager.AddTimerRepeat("tick", 0.05f, (args) => fired.Add("tick"));
         InProcessGame.Run("wait 0.2");
+        TimerManager.AddDelayTimer("pending", 0.02f, (args) => fired.Add("pending"));
+        EngineHost.Quit();
+        InProcessGame.Run("wait 0.1");
         Assert.Equal(new[] { "tick", "once", "later" }, fired);
     }
 

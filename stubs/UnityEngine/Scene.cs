@@ -343,7 +343,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(flags))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
                     f.SetValue(target, Remap(f.GetValue(source), map));
                 }
             }
