@@ -389,6 +389,7 @@ public static class SceneBuilder
             var coinUnit = Child(go.transform, "coinUnit").AddComponent<CoinUnit>();
             coinUnit.coinText = coinUnit.gameObject.AddComponent<NumText>();
             Wire(coinUnit);
+            coinUnit.coinImage.gameObject.SetActive(false);
             coinField.SetValue(panel, coinUnit);
         }
         Wire(panel);

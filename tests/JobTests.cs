@@ -25,7 +25,7 @@ public class JobTests
     public void Start_ShowsTheTitleWithCoinsMusicAndTheBannerRequest()
     {
         var run = GameRun.Play("show UI");
-        Assert.Equal(new[] { "UI", "UICamera", "TitlePanel", "coinUnit", "coinImage", "StartBtn", "Title", "titleRoot" }, run.Shown("show UI"));
+        Assert.Equal(new[] { "UI", "UICamera", "TitlePanel", "coinUnit", "StartBtn", "Title", "titleRoot" }, run.Shown("show UI"));
         Assert.Contains("coinUnit: 0\n", run.Output);
         Assert.StartsWith("sound: BGM\n", run.Output);
         Assert.Contains("ad: no banner ad shown", run.Output);
