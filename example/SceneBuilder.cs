@@ -167,8 +167,7 @@ public static class SceneBuilder
     /// <summary>A target the room's items are dropped on: a blank object of the room, 60 apart from every other.</summary>
     static Transform Target(BaseRoom room, string name)
     {
-        var target = Child(room.transform, name).transform;
-        target.gameObject.AddComponent<Image>();
+        var target = (Transform)Blank(room.transform, name, typeof(Transform));
         targetCount++;
         target.position = new Vector3(200 + 60 * (targetCount % 10), 200 + 60 * (targetCount / 10), 0);
         return target;
@@ -180,7 +179,7 @@ public static class SceneBuilder
         var go = Child(room.transform, field);
         go.SetActive(false);
         var item = go.AddComponent<T>();
-        item._image = Child(go.transform, "_image").AddComponent<Image>();
+        item._image = (Image)Blank(go.transform, "_image", typeof(Image));
         item.parent = dragLayer;
         item._camera = uiCamera;
         item.targetTrans = targets;
@@ -199,9 +198,8 @@ public static class SceneBuilder
         Item<Umberlla>(room, "Umberlla", Target(room, "Kid")).Child = room.Umberlla.targetTrans[0];
         room.rainFactory = Child(room.transform, "rainFactory").AddComponent<RainFactory>();
         Wire(room);
-        var drop = Child(room.rainFactory.transform, "RainPre");
+        var drop = (GameObject)Blank(room.rainFactory.transform, "RainPre", typeof(GameObject));
         drop.SetActive(false);
-        drop.AddComponent<Image>();
         drop.AddComponent<RainPre>().speed = new Vector3(0, -300, 0);
         room.rainFactory.prefab = (RectTransform)drop.transform;
         room.rainFactory.Length = 100;
@@ -231,8 +229,7 @@ public static class SceneBuilder
     {
         var room = Room<Room1_3>(rooms);
         Item<Magnifier>(room, "magnifierItem", Target(room, "Dumpling")).target = room.magnifierItem.targetTrans[0];
-        room.magnifier = Child(Child(room.transform, "magnifierHolder").transform, "magnifier");
-        room.magnifier.AddComponent<Image>();
+        room.magnifier = (GameObject)Blank(Child(room.transform, "magnifierHolder").transform, "magnifier", typeof(GameObject));
         Wire(room);
         return room;
     }
@@ -241,10 +238,13 @@ public static class SceneBuilder
     {
         var room = Room<Room1_4>(rooms);
         var enemy = Target(room, "Enemy");
-        Item<ErrorWeaphon>(room, "qiang", enemy).index = 1;
-        Item<ErrorWeaphon>(room, "dun", enemy).index = 2;
-        Item<ErrorWeaphon>(room, "jian", enemy).index = 3;
-        foreach (var weapon in new[] { room.qiang, room.dun, room.jian }) ((ErrorWeaphon)weapon).target = enemy;
+        string[] boxWeapons = { "qiang", "dun", "jian" };
+        for (int i = 0; i < boxWeapons.Length; i++)
+        {
+            var weapon = Item<ErrorWeaphon>(room, boxWeapons[i], enemy);
+            weapon.index = i + 1;
+            weapon.target = enemy;
+        }
         Item<CorrectWeaphon>(room, "gun2", enemy).target = enemy;
         Wire(room);
         return room;
@@ -266,9 +266,7 @@ public static class SceneBuilder
         Item<TengTwo>(room, "dragItemTengTwo", tree);
         Item<Banna>(room, "dragItemBanna", tree);
         Item<Snake>(room, "dragItemSnake", tree);
-        room.birdRoot = Child(room.transform, "birdRoot").transform;
-        room.birdRoot.gameObject.AddComponent<Image>();
-        room.birdRoot.gameObject.AddComponent<Button>();
+        room.birdRoot = ((Button)Blank(room.transform, "birdRoot", typeof(Button))).transform;
         Wire(room);
         return room;
     }
@@ -280,9 +278,7 @@ public static class SceneBuilder
         Item<RedPakcage_DJDL>(room, "dragItemPakcage_DJDL", guest).Child = guest;
         Item<RedPakcage_WSRY>(room, "dragItemPakcage_WSRY", guest).Child = guest;
         Item<RedPakcage_GXFC>(room, "dragItemPakcage_GXFC", guest).Child = guest;
-        room.sofa = Child(room.transform, "sofa").transform;
-        room.sofa.gameObject.AddComponent<Image>();
-        room.sofa.gameObject.AddComponent<Button>();
+        room.sofa = ((Button)Blank(room.transform, "sofa", typeof(Button))).transform;
         Wire(room);
         foreach (var person in room.other) person.SetActive(false);
         return room;
@@ -322,9 +318,7 @@ public static class SceneBuilder
 
     static Bee BeeObject(BaseRoom room, string name)
     {
-        var go = Child(room.transform, name);
-        go.AddComponent<Image>();
-        var bee = go.AddComponent<Bee>();
+        var bee = ((GameObject)Blank(room.transform, name, typeof(GameObject))).AddComponent<Bee>();
         Wire(bee);
         return bee;
     }
@@ -354,7 +348,7 @@ public static class SceneBuilder
         for (int day = 1; day <= 7; day++)
         {
             var root = Child(signIn.transform, day.ToString()).transform;
-            foreach (var part in new[] { "HasGet", "Get", "CoinFactory" }) Child(root, part).AddComponent<Image>();
+            foreach (var part in new[] { "HasGet", "Get", "CoinFactory" }) Blank(root, part, typeof(Image));
         }
         Panel<ReedomPanel>();
         Panel<SettingPanel>();
@@ -363,10 +357,7 @@ public static class SceneBuilder
         selectLevel.pageCount = 2;
         for (int id = 0; id < 10; id++)
         {
-            var level = Child(selectLevel.transform, "Level" + id);
-            level.AddComponent<Image>();
-            level.AddComponent<Button>();
-            var selector = level.AddComponent<RoomSelctor>();
+            var selector = ((Button)Blank(selectLevel.transform, "Level" + id, typeof(Button))).gameObject.AddComponent<RoomSelctor>();
             selector.RoomID = id;
             Wire(selector);
         }
