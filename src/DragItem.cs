@@ -133,11 +133,12 @@ public class DragItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 
     /// <summary>
     /// The image may be parented under the drag layer, not this object, so it is destroyed
-    /// explicitly before the bar rechecks open or closed.
+    /// explicitly. This item still counts in root until its destruction ends, so the bar rechecks
+    /// open or closed on the next frame.
     /// </summary>
     private void OnDestroy()
     {
         Destroy(_image.gameObject);
-        DragItemRoot.ins.CheckRootPos();
+        TimerManager.AddDelayTimer("CheckRootPos", 0, (args) => { DragItemRoot.ins.CheckRootPos(); });
     }
 }

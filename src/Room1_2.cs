@@ -32,6 +32,7 @@ public class Room1_2 : BaseRoom
         ins = this;
         blackEraser.interactable = true;
         bell.interactable = true;
+        door.interactable = true;
         BigRabbitOri.SetActive(true);
         boxopen.SetActive(false);
         boxclose.SetActive(true);

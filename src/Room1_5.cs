@@ -60,6 +60,7 @@ public class Room1_5 : BaseRoom
         m_Root.DOKill(false);
         CXKDefault.DOKill(false);
         faZhenRoot.DOKill(false);
+        stickBall.DOKill(false);
         StopCoroutine("Hit");
         StopCoroutine("Mop");
         StopCoroutine("CXKDance");

@@ -57,6 +57,7 @@ public class Room1_6 : BaseRoom
         SetIndex(child, 0);
         MonkeyRoot.gameObject.SetActive(false);
         MonkeyRoot.transform.position = monkeyPoints[0].transform.position;
+        birdRoot.gameObject.SetActive(true);
         birdRoot.position = birdStart.position;
         birdRoot.GetComponent<Button>().interactable = true;
         banna2.gameObject.SetActive(false);
@@ -122,7 +123,7 @@ public class Room1_6 : BaseRoom
                 Destroy(item);
         }
         dragItems.Clear();
-        TipPanel.ins.Show(spriteTeng, () => { DragItemRoot.ins.AddItem(dragItemTeng); });
+        TipPanel.ins.Show(spriteTengTwo, () => { DragItemRoot.ins.AddItem(dragItemTengTwo); });
     }
 
     public bool UseTeng()
@@ -160,7 +161,7 @@ public class Room1_6 : BaseRoom
     {
         birdRoot.GetComponent<Button>().interactable = false;
         SetIndex(birds, 1);
-        birdRoot.DOLocalMove(birdEnd.position, 1).OnComplete(() =>
+        birdRoot.DOMove(birdEnd.position, 1).OnComplete(() =>
         {
             birdRoot.gameObject.SetActive(false);
         });

@@ -18,6 +18,7 @@ public class TextManager : MonoBehaviour {
 	// Use this for initialization
     public void SetText(string s)
     {
+        text.DOKill();
         if (!string.IsNullOrEmpty(text.text) && (!s.Equals(text.text)))
         {
             text.DOFade(0, 0.5f).OnComplete(() => {

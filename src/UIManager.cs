@@ -110,8 +110,10 @@ public sealed class UIManager : MonoBehaviour {
 
     public static UILayer GetPresentLayer()
     {
-        // Throws InvalidOperationException when panelMap is empty.
-        PanelLogic panel = panelMap.Values.Last();
+        // Throws InvalidOperationException when panelMap is empty. Each load attaches its panel last
+        // under the UI camera, so the newest panel is the last sibling; panelMap's order is not load
+        // order once entries have been removed.
+        PanelLogic panel = panelMap.Values.OrderBy(p => p.transform.GetSiblingIndex()).Last();
         return GetPanelLayer(panel);
 
     }
@@ -176,11 +178,12 @@ public sealed class UIManager : MonoBehaviour {
         }
 
         PanelLogic panel = null;
-        // Only an already-loaded panel with isShow true is reopened in place. Every other case
-        // goes through a fresh load.
-        if(panelMap.TryGetValue(panelName, out panel) && isShow)
+        // An already-loaded panel is reopened in place when isShow is true, and left as it is
+        // otherwise. Only a panel that is not loaded goes through a load.
+        if(panelMap.TryGetValue(panelName, out panel))
         {
-            panel.Open(showParams);
+            if (isShow)
+                panel.Open(showParams);
         }
         else
         {
@@ -236,9 +239,10 @@ public sealed class UIManager : MonoBehaviour {
             if (args[0] != null)
             {
                 var loadPanel = args[0] as GameObject;
-                // False means the load was cancelled. The prefab is discarded and the name becomes
-                // loadable again.
-                if (!loadingPanels[panelName])
+                // False, or an entry cleared meanwhile, means the load was cancelled. The prefab is
+                // discarded and the name becomes loadable again.
+                bool loading;
+                if (!loadingPanels.TryGetValue(panelName, out loading) || !loading)
                 {
                     loadingPanels.Remove(panelName);
                 }
@@ -317,6 +321,8 @@ public sealed class UIManager : MonoBehaviour {
             if (panel == null)
             {
                 LogSystem.LogErrorFormat("panel: {0} is missing it's panellogic.", panelName);
+                loadingPanels.Remove(panelName);
+                Destroy(panelObject);
                 yield break;
             }
 

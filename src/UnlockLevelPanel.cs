@@ -38,6 +38,7 @@ public class UnlockLevelPanel : PanelLogic
     {
         SoundControl.Instance.PlaySound("ClickNoJump");
         CG.DOKill();
+        Tran_Board.DOKill();
         CG.DOFade(0, 0.2f).SetUpdate(true).SetEase(Ease.InBack);
         Tran_Board.DOScale(Vector3.zero, 0.2f).SetUpdate(true).SetEase(Ease.InBack).OnComplete(() =>
         {
@@ -79,6 +80,7 @@ public class UnlockLevelPanel : PanelLogic
 
     public void UnLockByCoin()
     {
+        if (Unlocksuccess) return;
         if (PlayerData.coin < 200)
         {
             HideSelf();

@@ -135,10 +135,10 @@ public class JobTests
         Assert.DoesNotContain("UnlockLevelPanel", poor.Shown("show UICamera"));
 
         var rich = GameRun.Play(new[] { "click TitlePanel OpenSelectLevel", "wait 0.5", "click Level5", "wait 0.5", "click UnlockLevelPanel UnLockByCoin",
-            "wait 1.5", "show Level5", "click Level5", "wait 1", "show Rooms" }, new { XHZCoin = 200 });
+            "click UnlockLevelPanel UnLockByCoin", "click UnlockLevelPanel ClosePanel", "wait 1.5", "show Level5", "click Level5", "wait 1", "show Rooms" }, new { XHZCoin = 400 });
         Assert.DoesNotContain("unLockImage", rich.Shown("show Level5"));
         Assert.Equal("Room1_5", rich.Shown("show Rooms")[1]);
-        Assert.Equal(0, rich.Pref("XHZCoin"));
+        Assert.Equal(200, rich.Pref("XHZCoin"));
         Assert.Equal(1, rich.Pref("LevelUnlockState5"));
     }
 
@@ -177,13 +177,14 @@ public class JobTests
         var run = GameRun.Play(GameRun.Enter(1).Concat(new[] { "click bell OnClickBell", "wait 2.5", "show FailPanel",
             "click FailPanel CoinTipBtn", "wait 0.5", "show SystemTipPanel", "click SystemTipPanel ClosePanel", "wait 0.5",
             "click FailPanel ADBtn", "wait 0.5", "show SystemTipPanel", "click SystemTipPanel ClosePanel", "wait 0.5",
-            "click FailPanel Restart", "wait 1", "show UICamera", "click blackEraser OnClickBlackEraser", "wait 2.5",
+            "click FailPanel Restart", "wait 1", "show UICamera", "click door", "click blackEraser OnClickBlackEraser", "wait 2.5",
             "click FailPanel Back", "wait 1.5", "show UI" }), GameRun.Unlocked(0));
         Assert.Contains("currentTime: 00:0", run.After("show FailPanel"));
         Assert.Contains("analytics: LevelFail level1", run.Output);
         Assert.Contains("tipText: 金币不足，重玩已经通关的关卡也可以获得金币", run.After("show SystemTipPanel", first: true));
         Assert.Contains("tipText: 暂无广告，稍后尝试", run.After("show SystemTipPanel"));
         Assert.Equal(new[] { "UICamera" }, run.Shown("show UICamera"));
+        Assert.DoesNotContain("door is not interactable", run.After("click door"));
         Assert.Contains("SelectLevelPanel", run.Shown("show UI"));
     }
 

@@ -111,8 +111,12 @@ public class InProcessRuleTests
         UIManager.HidePanel(UIManager.GetPanelScript<UnlockLevelPanel>());
         Assert.Equal(300, Order<LevelTipPanel>());
         Assert.False(UIManager.HasPanel("UnlockLevelPanel"));
+        UIManager.CreatePanel<SettingPanel>();
+        Assert.Equal(UILayer.Normal, UIManager.GetPresentLayer());
 
         var help = UIManager.GetPanelScript<HelpPanel>();
+        UIManager.CreatePanel<HelpPanel>(false);
+        Assert.Same(help, UIManager.GetPanelScript<HelpPanel>());
         UIManager.DestroyPanel<HelpPanel>();
         Assert.True(help.IsShow());
         Object.Destroy(UIManager.GetPanelGameObject<TitlePanel>());
@@ -207,6 +211,13 @@ public class InProcessRuleTests
         Assert.Equal(0, DragItemRoot.ins.root.childCount);
         Assert.Equal(DragItemRoot.ins.DragItemRootClose.position, DragItemRoot.ins.transform.position);
         Assert.Equal("", TextManager.ins.text.text);
+        Assert.True(room.birdRoot.gameObject.activeSelf);
+        InProcessGame.Run("click Room1_6 ClickBox", "click TipPanel ClosePanel", "click birdRoot ClickBird", "wait 1.2", "drag dragItemBanna Tree", "wait 0.3");
+        Assert.Equal(DragItemRoot.ins.DragItemRootClose.position, DragItemRoot.ins.transform.position);
+        InProcessGame.Run("click DefaultTeng[0] GetTeng DefaultTeng[0]", "click TipPanel ClosePanel", "click DefaultTeng[1] GetTeng DefaultTeng[1]",
+            "click TipPanel ClosePanel", "click Teng[0] GetTeng Teng[0]", "click TipPanel ClosePanel");
+        Assert.Equal("dragItemTengTwo(Clone)", DragItemRoot.ins.root.GetChild(0).name);
+        Assert.Equal(1, DragItemRoot.ins.root.childCount);
         room.gameObject.SetActive(false);
     }
 }

@@ -251,8 +251,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys what Destroy marked: a GameObject leaves its parent first, then its scripts get
-        /// OnDisable and OnDestroy; what those destroy is carried out in the same pass.
+        /// Destroys what Destroy marked: a GameObject's scripts get OnDisable and OnDestroy while it
+        /// still stands in its parent, then it leaves it; what those destroy is carried out in the
+        /// same pass.
         /// </summary>
         internal static void FlushDestroys()
         {
@@ -265,10 +266,9 @@ namespace UnityEngine
                     if (obj.destroyed) continue;
                     if (obj is GameObject go)
                     {
-                        bool wasActive = go.activeInHierarchy;
+                        DestroyTree(go, go.activeInHierarchy);
                         go.transform.Detach();
                         roots.Remove(go);
-                        DestroyTree(go, wasActive);
                     }
                     else if (obj is Component c && !(c is Transform))
                     {

@@ -26,6 +26,11 @@ namespace UnityEngine
             return children[index];
         }
 
+        public int GetSiblingIndex()
+        {
+            return m_Parent != null ? m_Parent.children.IndexOf(this) : Scene.roots.IndexOf(gameObject);
+        }
+
         public void SetParent(Transform newParent)
         {
             SetParent(newParent, true);
