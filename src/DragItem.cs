@@ -61,14 +61,14 @@ public class DragItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
         _image.transform.SetParent(parent, true);
         _image.transform.DOScale(Vector3.one * 1.2f, 0.5f);
         Vector2 pos = eventData.position;
-        Vector2 vec2 = new Vector2();
+        Vector2 localPoint = new Vector2();
         // Converts into the canvas root's local space but writes anchoredPosition, so parent and
         // the image's anchors must line up with the canvas centre. If the conversion fails the
         // image stays put.
-        bool canvas = RectTransformUtility.ScreenPointToLocalPointInRectangle(_image.canvas.transform as RectTransform, pos, _camera, out vec2);
-        if (canvas == true)
+        bool converted = RectTransformUtility.ScreenPointToLocalPointInRectangle(_image.canvas.transform as RectTransform, pos, _camera, out localPoint);
+        if (converted)
         {
-            _image.rectTransform.anchoredPosition = vec2;
+            _image.rectTransform.anchoredPosition = localPoint;
         }
     }
 
@@ -110,11 +110,11 @@ public class DragItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
     {
         Debug.Log("OnDrag");
         Vector2 pos = eventData.position;
-        Vector2 vec2 = new Vector2();
-        bool canvas = RectTransformUtility.ScreenPointToLocalPointInRectangle(_image.canvas.transform as RectTransform, pos, _camera, out vec2);
-        if (canvas == true)
+        Vector2 localPoint = new Vector2();
+        bool converted = RectTransformUtility.ScreenPointToLocalPointInRectangle(_image.canvas.transform as RectTransform, pos, _camera, out localPoint);
+        if (converted)
         {
-            _image.rectTransform.anchoredPosition = vec2;
+            _image.rectTransform.anchoredPosition = localPoint;
         }
     }
 

@@ -34,12 +34,12 @@ public class DragItemRoot : MonoBehaviour
     public void ClearAll()
     {
         // Children are gathered first so destroying them does not disturb the index loop.
-        List<GameObject> rmgo = new List<GameObject>();
+        List<GameObject> children = new List<GameObject>();
         for (int i = 0; i < root.childCount; i++)
         {
-            rmgo.Add(root.GetChild(i).gameObject);
+            children.Add(root.GetChild(i).gameObject);
         }
-        foreach (var item in rmgo)
+        foreach (var item in children)
         {
             Destroy(item);
         }

@@ -9,7 +9,7 @@ public class ErrorWeaphon : DragItem
     {
         if (targetTrans.Equals(target))
         {
-            if (Room1_4.ins.UseWringWeaphon(index))
+            if (Room1_4.ins.UseWrongWeaphon(index))
             {
                 Destroy(this.gameObject);
                 return true;

@@ -50,8 +50,8 @@ public class FailPanel : PanelLogic
         tipText.text = Tips.ins.tipStrings[UnityEngine.Random.Range(0, Tips.ins.tipStrings.Length)];
         SetTime();
 
-        int temp = PlayerPrefs.GetInt("SuccessCount" + RoomManager.ins.currentLevelID, 0);
-        if (temp == 0)
+        int successCount = PlayerPrefs.GetInt("SuccessCount" + RoomManager.ins.currentLevelID, 0);
+        if (successCount == 0)
             TJGsa.LevelFail(new TJGsa.Param() { id = "level" + RoomManager.ins.currentLevelID });
 
         adBtm.gameObject.SetActive(Launch.ins.CheckCanShowVedio());
@@ -63,9 +63,9 @@ public class FailPanel : PanelLogic
     }
     public void SetTime()
     {
-        int temp = RoomManager.ins.levelTime;
+        int levelTime = RoomManager.ins.levelTime;
         hightestTime.text = PlayerPrefs.GetInt("HavePlay" + RoomManager.ins.currentLevelID).ToString();
-        currentTime.text = UtilTools.TimeFormatWithoutHour(temp);
+        currentTime.text = UtilTools.TimeFormatWithoutHour(levelTime);
     }
     protected override void OnClose(bool pushSelf)
     {

@@ -15,7 +15,7 @@ public class LevelTipPanel : PanelLogic
     public Text[] tips;
     public CoinUnit coinUnit;
     public GameObject btnsRoot;
-    private int maxTipCoiunt;
+    private int maxTipCount;
     private List<string> tipstrings;
     public LevelTipPanel() : base("LevelTipPanel")
     {
@@ -55,12 +55,12 @@ public class LevelTipPanel : PanelLogic
 
     public void ShowTips()
     {
-        maxTipCoiunt = Mathf.Min(PlayerPrefs.GetInt("LevelTip"+RoomManager.ins.currentLevelID,1), tipstrings.Count);
+        maxTipCount = Mathf.Min(PlayerPrefs.GetInt("LevelTip"+RoomManager.ins.currentLevelID,1), tipstrings.Count);
         for (int i = 0; i < tips.Length; i++)
         {
-            tips[i].gameObject.SetActive(maxTipCoiunt > i);
+            tips[i].gameObject.SetActive(maxTipCount > i);
         }
-        btnsRoot.gameObject.SetActive(maxTipCoiunt < tipstrings.Count);
+        btnsRoot.gameObject.SetActive(maxTipCount < tipstrings.Count);
     }
     protected override void OnClose(bool pushSelf)
     {
@@ -86,7 +86,7 @@ public class LevelTipPanel : PanelLogic
        param.cbi.Add(EventType.发放奖励, () =>
         {
             getReward = true;
-            PlayerPrefs.SetInt("LevelTip" + RoomManager.ins.currentLevelID, maxTipCoiunt+1);
+            PlayerPrefs.SetInt("LevelTip" + RoomManager.ins.currentLevelID, maxTipCount+1);
             //奖励相关代码
             ShowTips();
         });
@@ -120,7 +120,7 @@ public class LevelTipPanel : PanelLogic
         SoundControl.Instance.PlaySound("ClickNoJump");
         PlayerData.coin-= 100;
 
-        PlayerPrefs.SetInt("LevelTip" + RoomManager.ins.currentLevelID, maxTipCoiunt+1);
+        PlayerPrefs.SetInt("LevelTip" + RoomManager.ins.currentLevelID, maxTipCount+1);
         ShowTips();
         coinUnit.SyncCoin();
         UIManager.GetPanelScript<FailPanel>().coinUnit.SyncCoin();

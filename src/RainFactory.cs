@@ -21,36 +21,36 @@ public class RainFactory : MonoBehaviour
         // those destroyed in StopRain.
         TimerManager.AddTimerRepeat("RainFactory", 0.02f, (args) =>
         {
-            RectTransform go = Instantiate(prefab);
+            RectTransform drop = Instantiate(prefab);
             // Position is set while under this object, then the drop moves to rainRoot keeping its
             // world position.
-            go.AttachTo(transform);
+            drop.AttachTo(transform);
             // x = factory x + offset.x + random in [-Length, Length] + cloud x. Example: factory
             // 0, offset 0, Length 100, cloud 300 gives 200 to 400, so drops follow the cloud.
-            go.anchoredPosition3D = ((RectTransform)transform).anchoredPosition3D + offset + new Vector3(UnityEngine.Random.Range(-Length, Length), 0, 0) + cloudRoot.anchoredPosition3D;
-            go.SetParent(rainRoot);
+            drop.anchoredPosition3D = ((RectTransform)transform).anchoredPosition3D + offset + new Vector3(UnityEngine.Random.Range(-Length, Length), 0, 0) + cloudRoot.anchoredPosition3D;
+            drop.SetParent(rainRoot);
             // Reset scale, since keeping the world position while reparenting can change
             // localScale.
-            go.transform.localScale = Vector3.one;
-            go.gameObject.SetActive(true);
+            drop.transform.localScale = Vector3.one;
+            drop.gameObject.SetActive(true);
         });
         TimerManager.AddTimerRepeat("RainFactory2", 0.02f, (args) =>
         {
-            RectTransform go = Instantiate(prefab);
-            go.AttachTo(transform);
-            go.anchoredPosition3D = ((RectTransform)transform).anchoredPosition3D + offset + new Vector3(UnityEngine.Random.Range(-Length, Length), 0, 0) + cloudRoot.anchoredPosition3D;
-            go.SetParent(rainRoot);
-            go.transform.localScale = Vector3.one;
-            go.gameObject.SetActive(true);
+            RectTransform drop = Instantiate(prefab);
+            drop.AttachTo(transform);
+            drop.anchoredPosition3D = ((RectTransform)transform).anchoredPosition3D + offset + new Vector3(UnityEngine.Random.Range(-Length, Length), 0, 0) + cloudRoot.anchoredPosition3D;
+            drop.SetParent(rainRoot);
+            drop.transform.localScale = Vector3.one;
+            drop.gameObject.SetActive(true);
         });
         TimerManager.AddTimerRepeat("RainFactory3", 0.02f, (args) =>
         {
-            RectTransform go = Instantiate(prefab);
-            go.AttachTo(transform);
-            go.anchoredPosition3D = ((RectTransform)transform).anchoredPosition3D + offset + new Vector3(UnityEngine.Random.Range(-Length, Length), 0, 0) + cloudRoot.anchoredPosition3D;
-            go.SetParent(rainRoot);
-            go.transform.localScale = Vector3.one;
-            go.gameObject.SetActive(true);
+            RectTransform drop = Instantiate(prefab);
+            drop.AttachTo(transform);
+            drop.anchoredPosition3D = ((RectTransform)transform).anchoredPosition3D + offset + new Vector3(UnityEngine.Random.Range(-Length, Length), 0, 0) + cloudRoot.anchoredPosition3D;
+            drop.SetParent(rainRoot);
+            drop.transform.localScale = Vector3.one;
+            drop.gameObject.SetActive(true);
         });
     }
 
@@ -63,12 +63,12 @@ public class RainFactory : MonoBehaviour
         TimerManager.Destroy("RainFactory");
         TimerManager.Destroy("RainFactory2");
         TimerManager.Destroy("RainFactory3");
-        List<GameObject> rmgo = new List<GameObject>();
+        List<GameObject> drops = new List<GameObject>();
         for (int i = 0; i < rainRoot.childCount; i++)
         {
-            rmgo.Add(rainRoot.GetChild(i).gameObject);
+            drops.Add(rainRoot.GetChild(i).gameObject);
         }
-        foreach (var item in rmgo)
+        foreach (var item in drops)
         {
             Destroy(item);
         }

@@ -58,11 +58,11 @@ public class ReedomPanel : PanelLogic
     }
     public void Commit()
     {
-        int num = 0;
-        string haveInput = reedomInputField.text;
-        int temp;
+        int rewardCoin = 0;
+        string code = reedomInputField.text;
+        int codeNumber;
         bool playSound = false;
-        if(haveInput.Contains("AXHZ"))
+        if(code.Contains("AXHZ"))
         {
             if(PlayerPrefs.HasKey("AXHZ"))
             {
@@ -71,10 +71,10 @@ public class ReedomPanel : PanelLogic
             }
             else
             {
-                if(int.TryParse(haveInput.Replace("AXHZ", string.Empty), out temp))
+                if(int.TryParse(code.Replace("AXHZ", string.Empty), out codeNumber))
                 {
                     PlayerPrefs.SetInt("AXHZ", 1);
-                    num= 100;
+                    rewardCoin= 100;
                 }
                 else
                 {
@@ -83,7 +83,7 @@ public class ReedomPanel : PanelLogic
             }
 
         }
-        if (haveInput.Contains("BXHZ"))
+        if (code.Contains("BXHZ"))
         {
             if (PlayerPrefs.HasKey("BXHZ"))
             {
@@ -92,10 +92,10 @@ public class ReedomPanel : PanelLogic
             }
             else
             {
-                if (int.TryParse(haveInput.Replace("BXHZ", string.Empty), out temp))
+                if (int.TryParse(code.Replace("BXHZ", string.Empty), out codeNumber))
                 {
                     PlayerPrefs.SetInt("BXHZ", 1);
-                    num = 300;
+                    rewardCoin = 300;
                 }
                 else
                 {
@@ -104,7 +104,7 @@ public class ReedomPanel : PanelLogic
             }
 
         }
-        if (haveInput.Contains("CXHZ"))
+        if (code.Contains("CXHZ"))
         {
             if (PlayerPrefs.HasKey("CXHZ"))
             {
@@ -113,10 +113,10 @@ public class ReedomPanel : PanelLogic
             }
             else
             {
-                if (int.TryParse(haveInput.Replace("CXHZ", string.Empty), out temp))
+                if (int.TryParse(code.Replace("CXHZ", string.Empty), out codeNumber))
                 {
                     PlayerPrefs.SetInt("CXHZ", 1);
-                    num = 500;
+                    rewardCoin = 500;
                 }
                 else
                 {
@@ -124,9 +124,9 @@ public class ReedomPanel : PanelLogic
                 }
             }
         }
-        if (num != 0)
+        if (rewardCoin != 0)
         {
-            coinUnit.AddCoin(num, coinFactory.transform.position, 0);
+            coinUnit.AddCoin(rewardCoin, coinFactory.transform.position, 0);
             UIManager.GetPanelScript<TitlePanel>().coinUnit.SyncCoin();
         }
         else

@@ -30,7 +30,7 @@ public class Room1_10 : BaseRoom
     public GameObject btnFootball;
     public Sprite spriteFootball;
     public DragItem dragItemFootball;
-    bool unseFootBall = false;
+    bool usedFootBall = false;
     public GameObject btnYJS;
     public Sprite spritebtnYJS;
     public DragItem dragItembtnYJS;
@@ -65,7 +65,7 @@ public class Room1_10 : BaseRoom
         ball.transform.position = ballStart.position;
         StartPlayer();
         StartBall();
-        unseFootBall = false;
+        usedFootBall = false;
         btnYJS.SetActive(true);
         YJSsit.gameObject.SetActive(false);
         btnP1.gameObject.SetActive(true);
@@ -130,7 +130,7 @@ public class Room1_10 : BaseRoom
         if (!isFail)
         {
             TimerManager.Destroy("delayYJSWin");
-            if (unseFootBall)
+            if (usedFootBall)
             {
                 ball.DOLocalMoveY(-400, 0.5f).SetEase(Ease.OutBounce);
             }
@@ -141,7 +141,7 @@ public class Room1_10 : BaseRoom
 
     public bool UseFootBall()
     {
-        if (unseFootBall)
+        if (usedFootBall)
         {
             return false;
         }
@@ -150,13 +150,13 @@ public class Room1_10 : BaseRoom
         SetIndex(childs, 1);
         btnFootball.SetActive(true);
         btnFootball.transform.position = handBallPoint.position;
-        unseFootBall = true;
+        usedFootBall = true;
         return true;
     }
 
     public void GetFootball()
     {
-        if (unseFootBall)
+        if (usedFootBall)
         {
             return;
         }

@@ -135,7 +135,7 @@ public class Room1_4 : BaseRoom
         });
     }
 
-    public bool UseWringWeaphon(int index)
+    public bool UseWrongWeaphon(int index)
     {
         TimerManager.Destroy("waitFailRoom1_4");
         if (wrongIndex != -1)

@@ -94,8 +94,8 @@ public class Room1_6 : BaseRoom
 
     public void ClickShake(Transform shakeRoot)
     {
-        Vector3 temp = shakeRoot.position;
-        shakeRoot.DOShakePosition(0.5f, 20, 30, 90).OnComplete(() => { shakeRoot.transform.position = temp; });
+        Vector3 startPos = shakeRoot.position;
+        shakeRoot.DOShakePosition(0.5f, 20, 30, 90).OnComplete(() => { shakeRoot.transform.position = startPos; });
     }
 
     public void GetTeng(GameObject _teng)

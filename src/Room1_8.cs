@@ -161,7 +161,7 @@ public class Room1_8 : BaseRoom
         else if (boxitemCount == 1)
         {
             // 得到叉子
-            GerFork();
+            GetFork();
             boxOpen.SetActive(true);
             boxOpenWithItem.SetActive(false);
         }
@@ -199,7 +199,7 @@ public class Room1_8 : BaseRoom
         return false;
     }
 
-    public void GerFork()
+    public void GetFork()
     {
         boxitemCount--;
         TipPanel.ins.Show(spriteFork, () =>
@@ -256,10 +256,10 @@ public class Room1_8 : BaseRoom
             return;
         }
         canInput = false;
-        Vector3 temp = ChildRoot.transform.position;
+        Vector3 startPos = ChildRoot.transform.position;
         ChildRoot.DOShakePosition(1, 10, 30, 90).OnComplete(() => 
         {
-            ChildRoot.transform.position = temp;
+            ChildRoot.transform.position = startPos;
             SetIndex(midChilds, 1);
             SetIndex(leftChilds, 1);
             SetIndex(rightChilds, 1);

@@ -92,12 +92,12 @@ public class RoomManager : MonoBehaviour {
 
 
 		TimerManager.AddDelayTimer ("waitClose", 1, (args) => {
-			int a = PlayerPrefs.GetInt ("SuccessCount" + ins.currentLevelID, 0);
-			if (a == 0) {
-				TJGsa.Param p = new TJGsa.Param ();
-				p.id = "level" + ins.currentLevelID;
-				Debug.Log ("LevelStart:" + p.id);
-				TJGsa.LevelStart (p);
+			int successCount = PlayerPrefs.GetInt ("SuccessCount" + ins.currentLevelID, 0);
+			if (successCount == 0) {
+				TJGsa.Param param = new TJGsa.Param ();
+				param.id = "level" + ins.currentLevelID;
+				Debug.Log ("LevelStart:" + param.id);
+				TJGsa.LevelStart (param);
 			}
 			change.gameObject.SetActive (false);
 			levelTime = 0;

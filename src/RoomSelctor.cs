@@ -11,7 +11,7 @@ public GameObject selected;    public BaseRoom targetRoom;    public GameObject 
     public void OnEnable()
     {
         SyncInfos();
-        SyckUnLockState();
+        SyncUnLockState();
         playingAni = false;
     }
 
@@ -21,7 +21,7 @@ public GameObject selected;    public BaseRoom targetRoom;    public GameObject 
         BindButton(GetComponent<Button>(), ClickRoom, ButtonAniType.shake);
     }
 
-    public void SyckUnLockState()
+    public void SyncUnLockState()
     {
         if (RoomID >= 5)
             unLockImage.SetActive(CheckUnLockState());
