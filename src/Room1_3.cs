@@ -146,8 +146,8 @@ public class Room1_3 : BaseRoom
         showBox.interactable = true;
         leftArr.gameObject.SetActive(true);
         rightArr.gameObject.SetActive(true);
-        (leftArr.gameObject.transform as RectTransform).DOLocalMoveX(-310, 1).SetLoops(-1);
-        (rightArr.gameObject.transform as RectTransform).DOLocalMoveX(310, 1).SetLoops(-1);
+        leftArr.gameObject.transform.DOLocalMoveX(-310, 1).SetLoops(-1);
+        rightArr.gameObject.transform.DOLocalMoveX(310, 1).SetLoops(-1);
         Image leftImage = leftArr.GetComponent<Image>();
         Image rightImage = rightArr.GetComponent<Image>();
         leftImage.DOKill();

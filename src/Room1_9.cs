@@ -299,10 +299,9 @@ public class Room1_9 : BaseRoom
         for (int i = 0; i < bees.Length; i++)
         {
             RectTransform target;
-            Bee tempBee = bees[i];
             if (isInSafe) target = beetarget2[i];
             else target = beetarget1[i];
-            tempBee.transform.SetParent(target);
+            bees[i].transform.SetParent(target);
             bees[i].transform.position = beestart.transform.position;
             bees[i].gameObject.SetActive(true);
             bees[i].GoTo(target.position, () =>

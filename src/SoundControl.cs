@@ -24,7 +24,7 @@ public class SoundControl : MonoBehaviour{
 		if (PlayerData.SoundOpen == 1)
 			return;
 
-		ResourceManager.LoadRes("Sounds/"+s,(args)=>{
+		ResourceManager.LoadRes(ResourceDefine.Sounds+s,(args)=>{
 			UnityEngine.AudioClip clip=args[0] as UnityEngine.AudioClip;
 			UnityEngine.AudioSource source = gameObject.AddComponent<UnityEngine.AudioSource>();
 			audioSources.Add(source);
@@ -65,7 +65,7 @@ public class SoundControl : MonoBehaviour{
 			StopBG ();
 		}
 
-		ResourceManager.LoadRes("Sounds/"+s,(args)=>{
+		ResourceManager.LoadRes(ResourceDefine.Sounds+s,(args)=>{
 			UnityEngine.AudioClip clip=args[0] as UnityEngine.AudioClip;
 			BG = gameObject.AddComponent<UnityEngine.AudioSource>();
 			BG.loop = true;

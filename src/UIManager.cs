@@ -54,14 +54,14 @@ public sealed class UIManager : MonoBehaviour {
 
     public static void Init() 
     {
-        var trans = GameObject.FindWithTag("UICamera");
-        if(trans != null)
+        var cameraObject = GameObject.FindWithTag("UICamera");
+        if(cameraObject != null)
         {
             // A GameObject named UIRoot must exist here, or AddComponent throws.
             var uiRoot = GameObject.Find("UIRoot");
             uiRoot.AddComponent<UIManager>();
-            UnityEngine.Object.DontDestroyOnLoad(trans.transform.parent);
-            uiCamera = trans.GetComponent<Camera>();
+            UnityEngine.Object.DontDestroyOnLoad(cameraObject.transform.parent);
+            uiCamera = cameraObject.GetComponent<Camera>();
         }
         // Uses Dictionary.Add, so a second Init throws ArgumentException on the duplicate keys.
         RegisterAllLayer();
@@ -233,8 +233,8 @@ public sealed class UIManager : MonoBehaviour {
         // Marked before the async load starts, so CreatePanel calls made during the load return
         // early.
         loadingPanels[panelName] = true;
-        var loadPath = UtilTools.StringBuilder("UIPrefab/", panelName);
-        ResourceManager.LoadRes(loadPath, (System.Action<object[]>)((args) =>
+        var loadPath = UtilTools.StringBuilder(ResourceDefine.UIPath, panelName);
+        ResourceManager.LoadRes(loadPath, (args) =>
         {
             if (args[0] != null)
             {
@@ -252,7 +252,7 @@ public sealed class UIManager : MonoBehaviour {
                     mInstance.StartCoroutine(mInstance.OnPanelLoaded(panelName, loadPanel, isShow, showParams));
                 }
             }
-        }));
+        });
     }
 
     public static void HideUILoadingPanel (bool isUI = false)
@@ -497,15 +497,15 @@ public sealed class UIManager : MonoBehaviour {
 
         // The runtime type name must equal the panelName used when the call was queued.
         var panelType = panel.GetType();
-        List<CallViewStruct> l;
+        List<CallViewStruct> calls;
         var pName = panelType.ToString();
-        if (mViewCalls.TryGetValue(pName, out l))
+        if (mViewCalls.TryGetValue(pName, out calls))
         {
-            if (l != null)
+            if (calls != null)
             {
-                for (int i = 0; i < l.Count; i++)
+                for (int i = 0; i < calls.Count; i++)
                 {
-                    CallViewStruct pData = l[i];
+                    CallViewStruct pData = calls[i];
                     if (!string.IsNullOrEmpty(pData.m_funcName))
                     {
                         // The whole args array arrives as a single parameter. The default
@@ -575,9 +575,9 @@ public sealed class UIManager : MonoBehaviour {
             }
             else
             {
-                List<CallViewStruct> v = new List<CallViewStruct>();
-                v.Add(data);
-                mViewCalls.Add(panelName, v);
+                List<CallViewStruct> calls = new List<CallViewStruct>();
+                calls.Add(data);
+                mViewCalls.Add(panelName, calls);
             }
         }
     }
