@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>The rules the jobs rest on, each with its related cases.</summary>
+/// <summary>The rules that play rests on, each with its related cases.</summary>
 public class RuleTests
 {
     [Fact]

@@ -1,8 +1,8 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>One test a job (shared/JOBS.md), each played as the README starts the game.</summary>
-public class JobTests
+/// <summary>One test for each thing the player does, each played as the README starts the game.</summary>
+public class PlayTests
 {
     static GameRun Room(int level, params string[] commands)
     {
